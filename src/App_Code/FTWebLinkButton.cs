@@ -1,0 +1,8 @@
+using System.Web.UI.WebControls;
+
+namespace FTWebControl
+{
+    public class FTWebLinkButton : LinkButton
+    {
+    }
+}
