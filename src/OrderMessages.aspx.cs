@@ -92,7 +92,7 @@ public class OrderMessages : FT.BasePage, System.Web.SessionState.IRequiresSessi
             {
                 // The value is decoded and then re-encoded so that input which arrives already
                 // encoded is not encoded twice before being written to the page.
-                strMsgFlag = System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlDecode(Request.QueryString["iFlag"].ToString()));
+                strMsgFlag = System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlDecode(Request.QueryString["iFlag"]));
             }
         }
         catch (Exception Ex)
