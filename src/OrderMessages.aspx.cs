@@ -147,20 +147,17 @@ public class OrderMessages : FT.BasePage, System.Web.SessionState.IRequiresSessi
     {
         try
         {
-            String strRow = String.Empty;
             if (e.Row.RowType == DataControlRowType.DataRow)
             {
                 // With more than three cells the message text is taken from column 3, otherwise
                 // from column 2; the "%^%" marker becomes two non-breaking spaces for display.
                 if (e.Row.Cells.Count > 3)
                 {
-                    strRow = e.Row.Cells[3].Text;
-                    e.Row.Cells[3].Text = strRow.Replace("%^%", "&nbsp;&nbsp;");
+                    e.Row.Cells[3].Text = e.Row.Cells[3].Text.Replace("%^%", "&nbsp;&nbsp;");
                 }
                 else
                 {
-                    strRow = e.Row.Cells[2].Text;
-                    e.Row.Cells[2].Text = strRow.Replace("%^%", "&nbsp;&nbsp;");
+                    e.Row.Cells[2].Text = e.Row.Cells[2].Text.Replace("%^%", "&nbsp;&nbsp;");
                 }
             }
 
@@ -171,8 +168,7 @@ public class OrderMessages : FT.BasePage, System.Web.SessionState.IRequiresSessi
             {
                 for (int j = 0; j < e.Row.Cells.Count; j++)
                 {
-                    string strTemp = ResourceManager.GetCultureSpecificNames(e.Row.Cells[j].Text);
-                    e.Row.Cells[j].Text = strTemp;
+                    e.Row.Cells[j].Text = ResourceManager.GetCultureSpecificNames(e.Row.Cells[j].Text);
                 }
             }
         }
