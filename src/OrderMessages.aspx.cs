@@ -39,7 +39,7 @@ public class OrderMessages : FT.BasePage, System.Web.SessionState.IRequiresSessi
     {
         get
         {
-            return ((DefaultProfile)this.Context.Profile);
+            return (DefaultProfile)this.Context.Profile;
         }
     }
 
@@ -47,7 +47,7 @@ public class OrderMessages : FT.BasePage, System.Web.SessionState.IRequiresSessi
     {
         get
         {
-            return ((ASP.global_asax)(this.Context.ApplicationInstance));
+            return (ASP.global_asax)this.Context.ApplicationInstance;
         }
     }
 
@@ -164,7 +164,7 @@ public class OrderMessages : FT.BasePage, System.Web.SessionState.IRequiresSessi
             // Header cells hold the column names from the DataTable and are swapped for their
             // culture-specific names here, so the translation depends on those names matching
             // resource keys.
-            if ((e.Row.RowType == DataControlRowType.Header))
+            if (e.Row.RowType == DataControlRowType.Header)
             {
                 for (int j = 0; j < e.Row.Cells.Count; j++)
                 {
